@@ -499,9 +499,7 @@ public class Player1 : MonoBehaviour
     public void Item_ExpUp()
     {
         StartCoroutine(ShowGameMessageIE("Player2 Item Exp Up"));
-        // Raised here, but the collision handler overwrites itemfillamount from the level table on
-        // each pickup, so this boost does not persist.
-        itemfillamount *= 1.1f;
+        itemfillamountratio *= 1.1f;
     }
 
     /// <summary>
@@ -647,7 +645,7 @@ public class Player1 : MonoBehaviour
     {
         if (GameObject.FindGameObjectWithTag("Player") != null)
         {
-            if (instance.ItemExplainTxt.text == string.Empty)
+            if (Player.instance.ItemExplainTxt.text == string.Empty)
             {
                 ItemExplainTxt.text = ment;
                 iTween.MoveTo(ItemExplainTxt.gameObject,
@@ -656,7 +654,7 @@ public class Player1 : MonoBehaviour
             }
             else
             {
-                instance.ItemExplainTxt.text = string.Empty;
+                Player.instance.ItemExplainTxt.text = string.Empty;
                 ItemExplainTxt.text = ment;
                 iTween.MoveTo(ItemExplainTxt.gameObject,
                     iTween.Hash("y", 500f, "time", 2.5f, "delay", 0f, "easetype", iTween.EaseType.easeInOutExpo));
