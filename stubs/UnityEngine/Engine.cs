@@ -282,12 +282,11 @@ namespace UnityEngine
             var entered = new List<(Collider a, Collider b)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
-                    if (colliders[i].Overlaps(colliders[j]))
-                    {
-                        now.Add((colliders[i], colliders[j]));
-                        if (!contacts.Contains((colliders[i], colliders[j])))
-                            entered.Add((colliders[i], colliders[j]));
-                    }
+                {
+                    var pair = (colliders[i], colliders[j]);
+                    if (colliders[i].Overlaps(colliders[j]) && now.Add(pair) && !contacts.Contains(pair))
+                        entered.Add(pair);
+                }
             contacts = now;
             foreach (var (a, b) in entered)
             {
@@ -328,13 +327,15 @@ namespace UnityEngine
                 return;
             }
             r.frame = Time.frameCount;
-            r.realtime = r.routine.Current is WaitForSecondsRealtime;
+            r.realtime = false;
+            r.until = 0;
             if (r.routine.Current is WaitForSeconds wait)
                 r.until = Time.now + wait.seconds;
             else if (r.routine.Current is WaitForSecondsRealtime realtimeWait)
+            {
+                r.realtime = true;
                 r.until = Time.real + realtimeWait.seconds;
-            else
-                r.until = 0;
+            }
         }
 
         internal class Routine
