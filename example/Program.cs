@@ -55,10 +55,14 @@ void Tap(string objectName, string method)
     }
 }
 
-// The screen: active texts, buttons and bars, and where the players, enemies and pickups are.
+// The screen: the camera's size, the character's height and shown model, active texts, buttons
+// and bars, and where the players, enemies and pickups are.
 void Show()
 {
     Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "--- {0:F2} s ---", Time.time));
+    ChracCtrl charac = UnityEngine.Object.FindObjectOfType<ChracCtrl>();
+    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Camera size: {0:F2}", UnityEngine.Object.FindObjectOfType<Camera>().orthographicSize));
+    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Charac: height {0:F2}, {1}", charac.transform.position.y, charac.CharacObj.activeSelf ? charac.CharacObj.name : charac.FlatCharacObj.name));
     foreach (GameObject o in Engine.Live().Where(o => o.activeInHierarchy))
     {
         Text text = o.GetComponent<Text>();

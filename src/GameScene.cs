@@ -82,14 +82,13 @@ public static class GameScene
         {
             itemImgs[i] = new Sprite { name = itemNames[i] };
         }
-        Projectile projectile = Shot<Projectile>("Bullet", prefabs, particle, 0.3f);
-        Projectilebz projectilebz = Shot<Projectilebz>("BazookaShell", prefabs, particle, 0.5f);
+        // The second player's shots carry Projectile_head1, which hits the first player.
         Transform shell = Make("Shell", prefabs).transform;
         ui.ItemGaugebar = new Image[2];
         ui.ImgEffect = new Image[2];
         ui.PlayerPref = new GameObject[2];
-        MakePlayer<Player, Gun, PlayerHP, PlayerSuper, SnakeBody>(ui, 0, prefabs, itemImgs, projectile, projectilebz, shell);
-        MakePlayer<Player1, Gun1, PlayerHP1, PlayerSuper1, SnakeBody1>(ui, 1, prefabs, itemImgs, projectile, projectilebz, shell);
+        MakePlayer(ui, prefabs, itemImgs, Shot<Projectile>("Bullet", prefabs, particle, 0.3f, false), Shot<Projectilebz>("BazookaShell", prefabs, particle, 0.5f, false), shell);
+        MakePlayer1(ui, prefabs, itemImgs, Shot<Projectile>("Bullet1", prefabs, particle, 0.3f, true), Shot<Projectilebz>("BazookaShell1", prefabs, particle, 0.5f, true), shell);
         ui.Player1sUI = new GameObject[] { ui.Player1_Leveltxt.gameObject, ui.ItemGaugebar[1].gameObject };
 
         GameObject enemy = Make("Enemy", prefabs, "Enemy");
@@ -101,8 +100,8 @@ public static class GameScene
         enemy1Ctrl.ParticleEffect = enemy1Ctrl.ParticleEffect1 = particle;
         enemy1.AddComponent<CapsuleCollider>();
         ui.EnemyPref = new GameObject[] { enemy, enemy1 };
-        ui.StormPref = Storm("Storm", prefabs, particle);
-        ui.Storm1Pref = Storm("Storm1", prefabs, particle);
+        ui.StormPref = Storm("Storm", prefabs, particle, false);
+        ui.Storm1Pref = Storm("Storm1", prefabs, particle, true);
 
         BGMCtrl bgm = Make("BGMCtrl").AddComponent<BGMCtrl>();
         bgm.sfx = bgm.gameObject.AddComponent<AudioSource>();
@@ -125,8 +124,8 @@ public static class GameScene
         stars.BigitemPref = Pickup("Bigitem", prefabs);
         stars.HeartPref = Pickup("Heart", prefabs);
 
-        // The jumping character, beside the arena.
-        GameObject charac = Make("Charac", null, "Untagged", new Vector3(0, 0, 30));
+        // The jumping character, on the first player's start line, a few units ahead of it.
+        GameObject charac = Make("Charac", null, "Untagged", new Vector3(-15, 0, 0));
         charac.AddComponent<Rigidbody>();
         charac.AddComponent<SphereCollider>();
         ChracCtrl chrac = charac.AddComponent<ChracCtrl>();
@@ -134,78 +133,97 @@ public static class GameScene
         chrac.FlatCharacObj = Hidden(Make("FlatCharacObj", charac.transform));
     }
 
+    /// <summary>The first player and its six guns; its body has a part tagged "PLAYER_1".</summary>
+    static void MakePlayer(GameUI ui, Transform prefabs, Sprite[] itemImgs, Projectile projectile, Projectilebz projectilebz, Transform shell)
+    {
+        GameObject body = Body<PlayerHP>(ui, 0);
+        Make("Body", body.transform, "PLAYER_1", new Vector3(0, -0.5f, 0)).AddComponent<SphereCollider>();
+        Player player = body.AddComponent<Player>();
+        // The gun controller that the player requires, added before it.
+        GunController gunController = body.GetComponent<GunController>();
+        gunController.weaponHold = WeaponHold(body);
+        gunController.allGuns = new Gun[6];
+        for (int g = 0; g < 6; g++)
+        {
+            Gun gun = gunController.allGuns[g] = GunObject(g, string.Empty, prefabs).AddComponent<Gun>();
+            gun.fireMode = (Gun.FireMode)fireModes[g];
+            gun.burstCount = 3;
+            gun.projectileSpawn = Muzzles(gun.gameObject);
+            gun.shell = shell;
+            gun.shellEjection = Make("ShellEjection", gun.transform).transform;
+            gun.projectile = projectile;
+            gun.projectilebz = projectilebz;
+        }
+
+        player.PlayerHPImg = ui.PlayerHP.GetComponent<Image>();
+        player.ItemExplainTxt = Text("ItemExplainTxt", ui.GameUIObj.transform);
+        player.ItemBtns = ItemButtons(ui, string.Empty);
+        player.ItemBoxObj = player.ItemBtns[0].transform.parent.gameObject;
+        player.ItemImgs = itemImgs;
+        player.SuperEffect = Make("SuperEffect", prefabs);
+        player.SuperEffect.AddComponent<PlayerSuper>();
+        SnakeBody minion = Make("Minion", prefabs).AddComponent<SnakeBody>();
+        minion.projectileSpawn = MinionMuzzle(minion);
+        minion.projectile = projectile;
+        player.bodyObjects = minion.transform;
+        player.growOnThisOrb = new int[] { 3, 6, 9 };
+    }
+
+    /// <summary>The second player and its six guns, made as the first.</summary>
+    static void MakePlayer1(GameUI ui, Transform prefabs, Sprite[] itemImgs, Projectile projectile, Projectilebz projectilebz, Transform shell)
+    {
+        GameObject body = Body<PlayerHP1>(ui, 1);
+        Player1 player = body.AddComponent<Player1>();
+        GunController1 gunController = body.GetComponent<GunController1>();
+        gunController.weaponHold = WeaponHold(body);
+        gunController.allGuns = new Gun1[6];
+        for (int g = 0; g < 6; g++)
+        {
+            Gun1 gun = gunController.allGuns[g] = GunObject(g, "1", prefabs).AddComponent<Gun1>();
+            gun.fireMode = (Gun1.FireMode)fireModes[g];
+            gun.burstCount = 3;
+            gun.projectileSpawn = Muzzles(gun.gameObject);
+            gun.shell = shell;
+            gun.shellEjection = Make("ShellEjection", gun.transform).transform;
+            gun.projectile = projectile;
+            gun.projectilebz = projectilebz;
+        }
+
+        player.PlayerHPImg = ui.PlayerHP1.GetComponent<Image>();
+        player.ItemExplainTxt = Text("ItemExplainTxt1", ui.GameUIObj.transform);
+        player.ItemBtns = ItemButtons(ui, "1");
+        player.ItemBoxObj = player.ItemBtns[0].transform.parent.gameObject;
+        player.ItemImgs = itemImgs;
+        player.SuperEffect = Make("SuperEffect1", prefabs);
+        player.SuperEffect.AddComponent<PlayerSuper1>();
+        SnakeBody1 minion = Make("Minion1", prefabs).AddComponent<SnakeBody1>();
+        minion.projectileSpawn = MinionMuzzle(minion);
+        minion.projectile = projectile;
+        player.bodyObjects = minion.transform;
+        player.growOnThisOrb = new int[] { 3, 6, 9 };
+    }
+
     /// <summary>
-    /// A player (hidden until a game starts) with its collider, the anchors that its HP bar and
-    /// super effect follow, its gun controller and six guns, and its part of the HUD.
+    /// A player's body (hidden until a game starts) with its collider and the anchors that its HP
+    /// bar and super effect follow, and its part of the HUD that the game UI holds.
     /// </summary>
-    static void MakePlayer<TPlayer, TGun, THP, TSuper, TBody>(GameUI ui, int i, Transform prefabs, Sprite[] itemImgs, Projectile projectile, Projectilebz projectilebz, Transform shell)
-        where TPlayer : MonoBehaviour, new() where TGun : MonoBehaviour, new() where THP : MonoBehaviour, new() where TSuper : MonoBehaviour, new() where TBody : MonoBehaviour, new()
+    static GameObject Body<THP>(GameUI ui, int i) where THP : Component, new()
     {
         string s = i == 0 ? string.Empty : "1";
         GameObject body = Hidden(Make("Player" + s, null, "Player" + s, new Vector3(0, 1, 0)));
         body.AddComponent<SphereCollider>();
         Make("HPPos", body.transform, i == 0 ? "PlayerHP" : "Player1HP", new Vector3(0, 1.5f, 0));
         Make("EffectPos", body.transform, "Effect" + s, Vector3.zero);
-        dynamic player = body.AddComponent<TPlayer>();
-        // The gun controller that the player requires, added before it.
-        dynamic gunController = body.GetComponent<MonoBehaviour>();
-        gunController.weaponHold = Make("WeaponHold", body.transform, "Untagged", new Vector3(0, 0, 0.3f)).transform;
-        dynamic guns = Array.CreateInstance(typeof(TGun), 6);
-        for (int g = 0; g < 6; g++)
-        {
-            GameObject gunObj = Make(gunNames[g] + s, prefabs);
-            dynamic gun = gunObj.AddComponent<TGun>();
-            guns[g] = gun;
-            gun.fireMode = (dynamic)Enum.ToObject(gun.fireMode.GetType(), fireModes[g]);
-            gun.burstCount = 3;
-            // Muzzle 0 in the middle, then pairs further out, each turned so that a shot's up is
-            // the gun's forward.
-            gun.projectileSpawn = new Transform[7];
-            for (int m = 0; m < 7; m++)
-            {
-                gun.projectileSpawn[m] = Make("Muzzle", gunObj.transform, "Untagged", new Vector3((m + 1) / 2 * (m % 2 == 0 ? 0.4f : -0.4f), 0, 0.9f)).transform;
-                gun.projectileSpawn[m].localRotation = Quaternion.Euler(90, 0, 0);
-            }
-            gun.shell = shell;
-            gun.shellEjection = Make("ShellEjection", gunObj.transform).transform;
-            gun.projectile = projectile;
-            gun.projectilebz = projectilebz;
-            gunObj.AddComponent<Muzzleflash>().flashHolder = Make("Flash", gunObj.transform);
-        }
-        gunController.allGuns = guns;
+        ui.PlayerPref[i] = body;
 
         GameObject hp = Hidden(Make("PlayerHP" + s));
         hp.AddComponent<THP>();
-        player.PlayerHPImg = hp.AddComponent<Image>();
+        hp.AddComponent<Image>();
         Transform hud = ui.GameUIObj.transform;
         Text level = Text("LevelTxt" + s, hud);
         ui.ItemGaugebar[i] = Make("ItemGauge" + s, hud).AddComponent<Image>();
         ui.ItemGaugebar[i].fillAmount = 0;
         ui.ImgEffect[i] = Hidden(Make("ImgEffect" + s, hud)).AddComponent<Image>();
-        player.ItemExplainTxt = Text("ItemExplainTxt" + s, hud);
-        player.ItemBoxObj = Hidden(Make("ItemBox" + s, hud));
-        player.ItemBtns = new Button[3];
-        for (int b = 0; b < 3; b++)
-        {
-            GameObject button = Make("ItemBtn" + (b + 1) + s, player.ItemBoxObj.transform);
-            button.AddComponent<Image>();
-            player.ItemBtns[b] = button.AddComponent<Button>();
-        }
-        player.ItemImgs = itemImgs;
-
-        GameObject super = Make("SuperEffect" + s, prefabs);
-        super.AddComponent<TSuper>();
-        player.SuperEffect = super;
-        GameObject minion = Make("Minion" + s, prefabs);
-        dynamic snakeBody = minion.AddComponent<TBody>();
-        // The minion shoots beside the player that it trails, not through it.
-        snakeBody.projectileSpawn = Make("Muzzle", minion.transform, "Untagged", new Vector3(1.2f, 0, 0.6f)).transform;
-        snakeBody.projectileSpawn.localRotation = Quaternion.Euler(90, 0, 0);
-        snakeBody.projectile = projectile;
-        player.bodyObjects = minion.transform;
-        player.growOnThisOrb = new int[] { 3, 6, 9 };
-
-        ui.PlayerPref[i] = body;
         if (i == 0)
         {
             ui.Player_Leveltxt = level;
@@ -216,28 +234,92 @@ public static class GameScene
             ui.Player1_Leveltxt = level;
             ui.PlayerHP1 = hp;
         }
+        return body;
     }
 
-    /// <summary>A shot: its root moves it, and its tip's collider and Projectile_head hit things.</summary>
-    static T Shot<T>(string name, Transform parent, GameObject particle, float radius) where T : Projectile, new()
+    static Transform WeaponHold(GameObject body)
+    {
+        return Make("WeaponHold", body.transform, "Untagged", new Vector3(0, 0, 0.3f)).transform;
+    }
+
+    /// <summary>A gun's object with its muzzle flash.</summary>
+    static GameObject GunObject(int g, string s, Transform prefabs)
+    {
+        GameObject gunObj = Make(gunNames[g] + s, prefabs);
+        gunObj.AddComponent<Muzzleflash>().flashHolder = Make("Flash", gunObj.transform);
+        return gunObj;
+    }
+
+    /// <summary>
+    /// Muzzle 0 in the middle, then pairs further out, each turned so that a shot's up is the
+    /// gun's forward.
+    /// </summary>
+    static Transform[] Muzzles(GameObject gunObj)
+    {
+        Transform[] muzzles = new Transform[7];
+        for (int m = 0; m < 7; m++)
+        {
+            muzzles[m] = Make("Muzzle", gunObj.transform, "Untagged", new Vector3((m + 1) / 2 * (m % 2 == 0 ? 0.4f : -0.4f), 0, 0.9f)).transform;
+            muzzles[m].localRotation = Quaternion.Euler(90, 0, 0);
+        }
+        return muzzles;
+    }
+
+    /// <summary>The minion shoots beside the player that it trails, not through it.</summary>
+    static Transform MinionMuzzle(SnakeBody minion)
+    {
+        Transform muzzle = Make("Muzzle", minion.transform, "Untagged", new Vector3(1.2f, 0, 0.6f)).transform;
+        muzzle.localRotation = Quaternion.Euler(90, 0, 0);
+        return muzzle;
+    }
+
+    /// <summary>The hidden item box with its three buttons.</summary>
+    static Button[] ItemButtons(GameUI ui, string s)
+    {
+        GameObject box = Hidden(Make("ItemBox" + s, ui.GameUIObj.transform));
+        Button[] buttons = new Button[3];
+        for (int b = 0; b < 3; b++)
+        {
+            GameObject button = Make("ItemBtn" + (b + 1) + s, box.transform);
+            button.AddComponent<Image>();
+            buttons[b] = button.AddComponent<Button>();
+        }
+        return buttons;
+    }
+
+    /// <summary>
+    /// A shot: its root moves it, and its tip's collider and Projectile_head, or the second
+    /// player's Projectile_head1, hit things.
+    /// </summary>
+    static T Shot<T>(string name, Transform parent, GameObject particle, float radius, bool second) where T : Projectile, new()
     {
         T shot = Make(name, parent).AddComponent<T>();
         GameObject tip = Make("Tip", shot.transform);
         tip.AddComponent<SphereCollider>().radius = radius;
-        Projectile_head head = tip.AddComponent<Projectile_head>();
-        head.Bullet = shot.gameObject;
-        head.particletime = 0.1f;
-        head.ParticleEffect_player = head.ParticleEffect_enemy = head.ParticleEffect_enemy1 = head.ParticleEffect_obs = particle;
+        if (second)
+        {
+            Projectile_head1 head = tip.AddComponent<Projectile_head1>();
+            head.Bullet = shot.gameObject;
+            head.particletime = 0.1f;
+            head.ParticleEffect_player = head.ParticleEffect_enemy = head.ParticleEffect_enemy1 = head.ParticleEffect_obs = particle;
+        }
+        else
+        {
+            Projectile_head head = tip.AddComponent<Projectile_head>();
+            head.Bullet = shot.gameObject;
+            head.particletime = 0.1f;
+            head.ParticleEffect_player = head.ParticleEffect_enemy = head.ParticleEffect_enemy1 = head.ParticleEffect_obs = particle;
+        }
         return shot;
     }
 
     /// <summary>Five shots that fall from where the storm is made, one in the middle and four around.</summary>
-    static GameObject Storm(string name, Transform prefabs, GameObject particle)
+    static GameObject Storm(string name, Transform prefabs, GameObject particle, bool second)
     {
         GameObject storm = Make(name, prefabs);
         for (int i = 0; i < 5; i++)
         {
-            Projectilestorm shot = Shot<Projectilestorm>("StormShot", storm.transform, particle, 0.5f);
+            Projectilestorm shot = Shot<Projectilestorm>("StormShot", storm.transform, particle, 0.5f, second);
             shot.transform.localPosition = i == 0 ? Vector3.zero : Quaternion.Euler(0, 90 * i, 0) * new Vector3(0, 0, 3);
             shot.transform.localRotation = Quaternion.Euler(180, 0, 0);
         }

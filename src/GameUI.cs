@@ -124,7 +124,7 @@ public class GameUI : MonoBehaviour
 
 			PauseObj.SetActive (false);
 
-			BGMCtrl.instance.sfx.Play ();
+			BGMCtrl.instance.sfx.UnPause ();
 
 			Time.timeScale = 1;
 		}

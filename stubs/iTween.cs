@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInOutExpo }
+    public enum EaseType { easeInOutExpo }
 
     enum Kind { Move, Punch, Shake }
 
@@ -23,7 +23,7 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    /// <summary>Moves the position to the given x, y and/or z along the "easetype" curve.</summary>
+    /// <summary>Moves the position to the given x, y and/or z along the easeInOutExpo curve.</summary>
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move); }
 
     /// <summary>Swings the scale out by the given amounts and back to where it was.</summary>
@@ -58,7 +58,20 @@ public class iTween : MonoBehaviour
         if (elapsed < 0)
             return;
         if (starting)
+        {
             from = kind == Kind.Punch ? transform.localScale : transform.position;
+            // It takes over from a tween of its kind still running here, so a punch ends at the
+            // scale that the object had before the first, and a shake where it was before.
+            foreach (iTween old in gameObject.GetComponents<iTween>())
+                if (old != this && old.kind == kind && old.enabled && old.elapsed > 0)
+                {
+                    if (kind == Kind.Punch)
+                        from = old.from;
+                    offset = old.offset;
+                    old.enabled = false;
+                    Destroy(old);
+                }
+        }
         float p = Mathf.Clamp01(elapsed / time);
         if (kind == Kind.Move)
             transform.position = Vector3.Lerp(from, Amounts(from), Ease(p));
@@ -75,10 +88,9 @@ public class iTween : MonoBehaviour
             Destroy(this);
     }
 
+    /// <summary>easeInOutExpo, the one curve that the game asks for.</summary>
     float Ease(float p)
     {
-        if (!args.ContainsKey("easetype") || (EaseType)args["easetype"] == EaseType.linear)
-            return p;
         if (p <= 0 || p >= 1)
             return p;
         return p < 0.5f ? Mathf.Pow(2, 20 * p - 10) / 2 : (2 - Mathf.Pow(2, -20 * p + 10)) / 2;

@@ -154,18 +154,33 @@ public class JobTests
     }
 
     [Fact]
-    public void A_shot_of_player_one_lowers_player_twos_HP_by_the_guns_shotpower()
+    public void A_shot_lowers_the_other_players_HP_by_the_guns_shotpower_and_an_empty_bar_ends_the_round()
     {
         Scene.Load();
         Scene.StartBattle();
-        Player.instance.transform.position = new Vector3(-3, 1, 0);
-        Player1.instance.transform.position = new Vector3(3, 1, 0);
-        Player.instance.TriggerHoldBtn();
-        Engine.Frame();
-        Player.instance.TriggerReleaseBtn();
-        Scene.Run(0.5f);
+        void Shoot(System.Action hold, System.Action release)
+        {
+            Player.instance.transform.position = new Vector3(-3, 1, 0);
+            Player1.instance.transform.position = new Vector3(3, 1, 0);
+            hold();
+            Engine.Frame();
+            release();
+            Scene.Run(0.5f);
+        }
+        Shoot(Player.instance.TriggerHoldBtn, Player.instance.TriggerReleaseBtn);
         Assert.Equal(1 - 0.12, Player1.instance.PlayerHPImg.fillAmount, 3);
         Assert.Equal(1, Player.instance.PlayerHPImg.fillAmount);
+
+        // Player 2's shot: 0.12 * (1 + 0.5) - 0.05.
+        Player1.instance.Attack = 0.5f;
+        Player.instance.Defense = 0.05f;
+        Shoot(Player1.instance.TriggerHoldBtn, Player1.instance.TriggerReleaseBtn);
+        Assert.Equal(1 - 0.13, Player.instance.PlayerHPImg.fillAmount, 3);
+        Player.instance.PlayerHPImg.fillAmount = 0.1f;
+        Shoot(Player1.instance.TriggerHoldBtn, Player1.instance.TriggerReleaseBtn);
+        Assert.False(GameUI.instance.PlayerPref[0].activeSelf);
+        Assert.Equal("PLAYER2 WIN", GameUI.instance.menttxt.text);
+        Assert.True(GameUI.instance.WinStarImg[3].gameObject.activeSelf);
     }
 
     [Fact]
@@ -273,6 +288,7 @@ public class JobTests
         GameUI.instance.CloseSettingObj();
 
         Scene.StartSingle();
+        Assert.DoesNotContain("sound: bgm", Scene.Printed(() => { GameUI.instance.PauseGame(); GameUI.instance.PauseGame(); }));
         Player.instance.TriggerHoldBtn();
         Assert.DoesNotContain("sound:", Scene.Run(1));
 
@@ -348,7 +364,7 @@ public class JobTests
     }
 
     [Fact]
-    public void The_character_jumps_once_per_press_and_goes_flat_when_hit_by_PLAYER_1()
+    public void The_character_jumps_once_per_press_and_goes_flat_when_the_first_player_drives_into_it()
     {
         Scene.Load();
         ChracCtrl charac = UnityEngine.Object.FindObjectOfType<ChracCtrl>();
@@ -362,10 +378,10 @@ public class JobTests
         Scene.Run(6);
         Assert.Equal(0, charac.transform.position.y);
 
-        var hitter = new GameObject("Hitter") { tag = "PLAYER_1" };
-        hitter.transform.position = charac.transform.position;
-        hitter.AddComponent<SphereCollider>();
-        Scene.Run(0.1f);
+        Assert.True(charac.CharacObj.activeSelf);
+
+        Scene.StartSingle();
+        Scene.Run(2);
         Assert.False(charac.CharacObj.activeSelf);
         Assert.True(charac.FlatCharacObj.activeSelf);
     }

@@ -4,13 +4,12 @@ namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f;
+        const float speed = 3.5f;
         Vector3? destination;
 
-        public bool SetDestination(Vector3 target)
+        public void SetDestination(Vector3 target)
         {
             destination = target;
-            return true;
         }
 
         void Update()

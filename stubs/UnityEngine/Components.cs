@@ -69,19 +69,16 @@ namespace UnityEngine
 
     public enum ForceMode { Impulse }
 
-    /// <summary>Moves by its velocity each physics step, falling while useGravity, never below y = 0.</summary>
+    /// <summary>A mass of 1 that moves by its velocity each physics step, falling, never below y = 0.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
-        public bool useGravity = true;
 
-        public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass; }
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
 
         internal void Step(float dt)
         {
-            if (useGravity)
-                velocity += new Vector3(0, -9.81f, 0) * dt;
+            velocity += new Vector3(0, -9.81f, 0) * dt;
             Vector3 p = transform.position + velocity * dt;
             if (p.y < 0)
             {
@@ -106,10 +103,18 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        bool playing, paused;
 
-        public void Play() { Debug.Log("sound: " + clip.name); }
-        public void Pause() { Debug.Log("sound paused: " + clip.name); }
-        public void Stop() { Debug.Log("sound stopped: " + clip.name); }
+        public void Play() { playing = true; paused = false; Debug.Log("sound: " + clip.name); }
+        public void Pause() { paused = playing; Debug.Log("sound paused: " + clip.name); }
+        public void Stop() { playing = paused = false; Debug.Log("sound stopped: " + clip.name); }
+
+        /// <summary>Plays again only what Pause paused.</summary>
+        public void UnPause()
+        {
+            if (paused)
+                Play();
+        }
     }
 
     /// <summary>A picture: a name only.</summary>

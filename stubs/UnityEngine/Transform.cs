@@ -61,11 +61,7 @@ namespace UnityEngine
             get { return parentValue is null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 localEulerAngles
         {
