@@ -82,11 +82,11 @@ public static class GameScene
         {
             itemImgs[i] = new Sprite { name = itemNames[i] };
         }
-        // The second player's shots carry Projectile_head1, which hits the first player.
         Transform shell = Make("Shell", prefabs).transform;
         ui.ItemGaugebar = new Image[2];
         ui.ImgEffect = new Image[2];
         ui.PlayerPref = new GameObject[2];
+        // The second player's shots carry Projectile_head1, which hits the first player.
         MakePlayer(ui, prefabs, itemImgs, Shot<Projectile>("Bullet", prefabs, particle, 0.3f, false), Shot<Projectilebz>("BazookaShell", prefabs, particle, 0.5f, false), shell);
         MakePlayer1(ui, prefabs, itemImgs, Shot<Projectile>("Bullet1", prefabs, particle, 0.3f, true), Shot<Projectilebz>("BazookaShell1", prefabs, particle, 0.5f, true), shell);
         ui.Player1sUI = new GameObject[] { ui.Player1_Leveltxt.gameObject, ui.ItemGaugebar[1].gameObject };
@@ -157,8 +157,8 @@ public static class GameScene
 
         player.PlayerHPImg = ui.PlayerHP.GetComponent<Image>();
         player.ItemExplainTxt = Text("ItemExplainTxt", ui.GameUIObj.transform);
-        player.ItemBtns = ItemButtons(ui, string.Empty);
-        player.ItemBoxObj = player.ItemBtns[0].transform.parent.gameObject;
+        player.ItemBoxObj = Hidden(Make("ItemBox", ui.GameUIObj.transform));
+        player.ItemBtns = ItemButtons(player.ItemBoxObj, string.Empty);
         player.ItemImgs = itemImgs;
         player.SuperEffect = Make("SuperEffect", prefabs);
         player.SuperEffect.AddComponent<PlayerSuper>();
@@ -191,8 +191,8 @@ public static class GameScene
 
         player.PlayerHPImg = ui.PlayerHP1.GetComponent<Image>();
         player.ItemExplainTxt = Text("ItemExplainTxt1", ui.GameUIObj.transform);
-        player.ItemBtns = ItemButtons(ui, "1");
-        player.ItemBoxObj = player.ItemBtns[0].transform.parent.gameObject;
+        player.ItemBoxObj = Hidden(Make("ItemBox1", ui.GameUIObj.transform));
+        player.ItemBtns = ItemButtons(player.ItemBoxObj, "1");
         player.ItemImgs = itemImgs;
         player.SuperEffect = Make("SuperEffect1", prefabs);
         player.SuperEffect.AddComponent<PlayerSuper1>();
@@ -273,10 +273,9 @@ public static class GameScene
         return muzzle;
     }
 
-    /// <summary>The hidden item box with its three buttons.</summary>
-    static Button[] ItemButtons(GameUI ui, string s)
+    /// <summary>The item box's three buttons.</summary>
+    static Button[] ItemButtons(GameObject box, string s)
     {
-        GameObject box = Hidden(Make("ItemBox" + s, ui.GameUIObj.transform));
         Button[] buttons = new Button[3];
         for (int b = 0; b < 3; b++)
         {
