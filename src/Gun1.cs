@@ -27,7 +27,7 @@ public class Gun1 : MonoBehaviour
 	
 	public AudioClip shootAudio;
 	
-	bool triggerReleasedSinceLastShot;
+	bool triggerReleasedSinceLastShot = true;
 	
 	Vector3 recolSmoothDampVelocity;
 	float recoilangle;

@@ -45,6 +45,7 @@ public class Player : MonoBehaviour
     public float Recoverratio;
 
     public bool isSupermode;
+    IEnumerator superModeRoutine;
 
     public int bulletspawnstart;
     public int bulletspawnend;
@@ -622,14 +623,17 @@ public class Player : MonoBehaviour
     public void Item_NoDamage()
     {
         StartCoroutine(ShowGameMessageIE("Player1 Super mode"));
-        StartCoroutine(SuperModeIE());
+        if (superModeRoutine != null)
+            StopCoroutine(superModeRoutine);
+        superModeRoutine = SuperModeIE();
+        StartCoroutine(superModeRoutine);
     }
 
     IEnumerator SuperModeIE()
     {
         isSupermode = true;
         // The effect object and the invulnerability window both last 10 s. Picking this item again
-        // starts a second coroutine, and the first one to end turns super mode off early.
+        // stops the earlier window, so the new one runs its full 10 s.
         Destroy(Instantiate(SuperEffect, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation), 10);
         yield return new WaitForSeconds(10);
         isSupermode = false;
@@ -665,8 +669,8 @@ public class Player : MonoBehaviour
         StartCoroutine(ShowGameMessageIE("Player1 Minion Shot Speed Up"));
 
         // Each pick lowers the value by 0.2, with 0.5 as the floor. Starting from 3 that is 3 →
-        // 2.8 → … ; once it is at or below 0.5 it is set to 0.5.
-        if (minionShotSpeed <= 0.5f)
+        // 2.8 → … ; a pick that would take it to 0.5 or below sets it to 0.5.
+        if (minionShotSpeed - 0.2f <= 0.5f)
             minionShotSpeed = 0.5f;
         else
             minionShotSpeed -= 0.2f;

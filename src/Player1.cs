@@ -39,6 +39,7 @@ public class Player1 : MonoBehaviour
     public float Recoverratio;
 
     public bool isSupermode = false;
+    IEnumerator superModeRoutine;
     public float itemfillamountratio;
     public int bulletspawnstart;
     public int bulletspawnend;
@@ -569,7 +570,10 @@ public class Player1 : MonoBehaviour
     public void Item_NoDamage()
     {
         StartCoroutine(ShowGameMessageIE("Player2 Super mode"));
-        StartCoroutine(SuperModeIE());
+        if (superModeRoutine != null)
+            StopCoroutine(superModeRoutine);
+        superModeRoutine = SuperModeIE();
+        StartCoroutine(superModeRoutine);
     }
     /// <summary>
     /// Invulnerability lasts 10 seconds; the effect object is destroyed on the same 10-second
@@ -608,7 +612,7 @@ public class Player1 : MonoBehaviour
     {
         StartCoroutine(ShowGameMessageIE("Player2 Minion Shot Speed Up"));
         // The minion shot interval drops by 0.2 per pickup and never goes below 0.5.
-        if (minionShotSpeed <= 0.5f)
+        if (minionShotSpeed - 0.2f <= 0.5f)
         {
             minionShotSpeed = 0.5f;
         }

@@ -146,7 +146,7 @@ public class JobTests
 
         Player.instance.itemnumbers[1] = 5;
         Player.instance.SelectItem_2();
-        Assert.Equal(0, Scene.Made("Bullet(Clone)", 1));
+        Assert.Equal(1, Scene.Made("Bullet(Clone)", 1));
         Player.instance.TriggerReleaseBtn();
         Engine.Frame();
         Player.instance.TriggerHoldBtn();

@@ -58,9 +58,9 @@ public class RuleTests
         }
         Assert.Equal(new[] { 0.12f, 0.096f, 0.09f }, speeds.Select(s => (float)System.Math.Round(s, 4)));
 
-        player.minionShotSpeed = 0.6f;
+        player.minionShotSpeed = 0.8f;
         player.Item_MinionShotSpeedUp();
-        Assert.Equal(0.4, player.minionShotSpeed, 3);
+        Assert.Equal(0.6, player.minionShotSpeed, 3);
         player.Item_MinionShotSpeedUp();
         Assert.Equal(0.5, player.minionShotSpeed, 3);
 
