@@ -642,7 +642,7 @@ public class Player : MonoBehaviour
     public void Item_GetMinion()
     {
         StartCoroutine(ShowGameMessageIE("Player1 Get Minion"));
-        if (Sizezz(orbCounter) == false)
+        if (SizeUp(orbCounter) == false)
         {
             orbCounter++;
 
@@ -681,7 +681,7 @@ public class Player : MonoBehaviour
     /// advances when the minion count matches the next entry of growOnThisOrb. Once it runs past
     /// the array, the index throws, which is caught here.
     /// </summary>
-    bool Sizezz(int x)
+    bool SizeUp(int x)
     {
         try
         {
