@@ -342,12 +342,12 @@ public class GameUI : MonoBehaviour
 		var finalPosition = StarSpawnCtrl.instance.SpawnPoint [rnd].transform.position + direction.normalized * radiusSpawn;
 
 		if (!instance.is2play) {
-			GameObject tempEnemy = (GameObject)Instantiate (EnemyPref [0], finalPosition, Quaternion.identity);
+			Instantiate (EnemyPref [0], finalPosition, Quaternion.identity);
 		} else 
 		{
 			// Gives 0 or 1, so two-player spawns choose between the first two enemy prefabs.
 			int rnd1 = Random.Range(0, 2);
-			GameObject tempEnemy = (GameObject)Instantiate (EnemyPref [rnd1], finalPosition, Quaternion.identity);
+			Instantiate (EnemyPref [rnd1], finalPosition, Quaternion.identity);
 		}
 
 		StopCoroutine("GenEnemyIE");

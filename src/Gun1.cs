@@ -76,10 +76,10 @@ public class Gun1 : MonoBehaviour
 				// Gun index 5 fires the Projectilebz prefab, and every other index fires
 				// Projectile.
 				if (Player1.instance.gunindex == 5) {
-					Projectilebz newProjectile = Instantiate (projectilebz, projectileSpawn [i].position, projectileSpawn [i].rotation) as Projectilebz;
+					Projectilebz newProjectile = Instantiate (projectilebz, projectileSpawn [i].position, projectileSpawn [i].rotation);
 					newProjectile.SetSpeed (muzzleVelocity);
 				} else {
-					Projectile newProjectile = Instantiate (projectile, projectileSpawn [i].position, projectileSpawn [i].rotation) as Projectile;
+					Projectile newProjectile = Instantiate (projectile, projectileSpawn [i].position, projectileSpawn [i].rotation);
 					newProjectile.SetSpeed (muzzleVelocity);
 				}
 			}

@@ -27,7 +27,7 @@ public class GunController1 : MonoBehaviour
 			Destroy (equipedGun.gameObject);
 		}
 		
-		equipedGun = Instantiate (gunToEquip, weaponHold.position, weaponHold.rotation) as Gun1;
+		equipedGun = Instantiate (gunToEquip, weaponHold.position, weaponHold.rotation);
 		// Parenting makes the gun follow weaponHold and gives its recoil a local origin.
 		equipedGun.transform.parent = weaponHold;
 	}

@@ -41,7 +41,7 @@ public class SnakeBody : MonoBehaviour
         {
             nextShotTime = Time.time + ShotSpeed;
 
-            Projectile newProjectile = Instantiate(projectile, projectileSpawn.position, projectileSpawn.rotation) as Projectile;
+            Projectile newProjectile = Instantiate(projectile, projectileSpawn.position, projectileSpawn.rotation);
             newProjectile.SetSpeed(muzzleVelocity);
         }
     }
