@@ -29,7 +29,7 @@ public class ChracCtrl : MonoBehaviour
         {
             return;
         }
-        rig.AddForce(new Vector3(0, 1, 0) * jumpPower, ForceMode.Impulse);
+        rig.AddForce(Vector3.up * jumpPower, ForceMode.Impulse);
         // Clearing the flag gives one impulse per press.
         isJumping = false;
     }

@@ -106,7 +106,7 @@ public class Player : MonoBehaviour
     {
         // A re-enabled player returns to unit scale at the spawn marker, undoing any Size upgrade,
         // since Init does not reset the scale.
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = Vector3.one;
         this.transform.position = PlayerPos.transform.position;
     }
 

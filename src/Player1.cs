@@ -106,7 +106,7 @@ public class Player1 : MonoBehaviour
     {
         // Each re-enable restores unit scale and the spawn point, undoing any Item_Size growth and
         // movement.
-        transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = Vector3.one;
         transform.position = PlayerPos.transform.position;
     }
 
