@@ -24,8 +24,7 @@ public class BGMCtrl : MonoBehaviour {
         sfx.clip = ad[0];
 
         // Unset MUSIC defaults to 1 (on); any value other than 1 stays silent.
-        int value = EncryptedPlayerPrefs.GetInt("MUSIC", 1);
-        if (value == 1)
+        if (EncryptedPlayerPrefs.GetInt("MUSIC", 1) == 1)
         {
             sfx.Play();
         }

@@ -136,16 +136,16 @@ public class GameUI : MonoBehaviour
 	/// </summary>
 	public void SoundClick()
 	{
-		int a = EncryptedPlayerPrefs.GetInt ("MUSIC", 1);
+		int music = EncryptedPlayerPrefs.GetInt ("MUSIC", 1);
 
-		if(a == 0)
+		if(music == 0)
 		{
 			EncryptedPlayerPrefs.SetInt("MUSIC", 1);
 			Soundtxt.text = "ON";
 
 			BGMCtrl.instance.PlayBGM ();
 		}
-		else if(a == 1)
+		else if(music == 1)
 		{
 			EncryptedPlayerPrefs.SetInt("MUSIC", 0);
 			Soundtxt.text = "OFF";
@@ -169,13 +169,13 @@ public class GameUI : MonoBehaviour
 
 	public void OpenSettingObj()
 	{
-		int a = EncryptedPlayerPrefs.GetInt ("MUSIC", 1);
+		int music = EncryptedPlayerPrefs.GetInt ("MUSIC", 1);
 
-		if(a == 0)
+		if(music == 0)
 		{
 			Soundtxt.text = "OFF";
 		}
-		else if(a == 1)
+		else if(music == 1)
 		{
 			Soundtxt.text = "ON";
 		}

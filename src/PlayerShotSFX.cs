@@ -24,8 +24,7 @@ public class PlayerShotSFX : MonoBehaviour
         sfx.clip = ad[index];
         // The sound setting is read from preferences on every shot, so toggling it takes effect
         // immediately.
-        int a = EncryptedPlayerPrefs.GetInt("MUSIC", 1);
-        if (a == 1)
+        if (EncryptedPlayerPrefs.GetInt("MUSIC", 1) == 1)
         {
             sfx.Play();
         }

@@ -21,8 +21,7 @@ public class PlayerShotSFX1 : MonoBehaviour
     public void SFX_shoot(int index)
     {
         sfx.clip = ad[index];
-        int a = EncryptedPlayerPrefs.GetInt("MUSIC", 1);
-        if (a == 1)
+        if (EncryptedPlayerPrefs.GetInt("MUSIC", 1) == 1)
         {
             sfx.Play();
         }

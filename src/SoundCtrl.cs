@@ -39,8 +39,7 @@ public class SoundCtrl : MonoBehaviour
     void SFX_play(int index)
     {
         sfx.clip = ad[index];
-        int a = EncryptedPlayerPrefs.GetInt("MUSIC", 1);
-        if (a == 1)
+        if (EncryptedPlayerPrefs.GetInt("MUSIC", 1) == 1)
         {
             sfx.Play();
         }
