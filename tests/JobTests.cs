@@ -317,6 +317,9 @@ public class JobTests
         Assert.NotSame(ui, GameUI.instance);
         Assert.True(GameUI.instance.MenuObj.activeSelf);
         Assert.False(Engine.quit);
+        GameUI.instance.StartGame();
+        Assert.Equal("ROUND 1", GameUI.instance.menttxt.text);
+        Scene.Load();
 
         Engine.Press(KeyCode.Escape);
         Engine.Frame();

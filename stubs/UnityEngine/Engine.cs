@@ -80,7 +80,11 @@ namespace UnityEngine
             foreach (var d in due)
                 DestroyNow(d.obj);
             if (levelToLoad != null)
+            {
                 Load(levelToLoad);
+                // As in the engine, a loaded scene's scripts start before the player can tap.
+                RunStarts();
+            }
         }
 
         internal static bool KeyDown(KeyCode key) { return down.Contains(key); }
